@@ -91,7 +91,7 @@ public class GameTests
         Assert.Matches(@"^Level2 clips=\[Die\] .* isDead=True haveKey=False keyShown=False doorOpen=False jumpForce=0 moveSpeed=0", dead);
         Assert.Matches(@"clips=\[Respawn\] .* isDead=False", Host.Do("wait 1"));
         Assert.StartsWith("Level2 clips=[] ", Host.Do("wait 2.5"));
-        Assert.EndsWith("jumpForce=5 moveSpeed=5", Host.Do("wait 0.5"));
-        Assert.Contains("clips=[Spawn] ", Host.Do("touch Die2"));
+        Assert.Matches(@"^Level2 clips=\[ChillMusic\] .* jumpForce=5 moveSpeed=5$", Host.Do("wait 0.5"));
+        Assert.Matches(@"clips=\[Spawn\] .* isDead=True .* jumpForce=0 moveSpeed=0", Host.Do("touch Die2"));
     }
 }
