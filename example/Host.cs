@@ -112,9 +112,8 @@ public static class Host
 
     static string Line()
     {
-        var source = objects[0].GetComponent<AudioSource>();
-        var line = $"{SceneManager.GetActiveScene().name} clips=[{string.Join(",", source.played)}] music={MusicManager.audioState}";
-        source.played.Clear();
+        var line = $"{SceneManager.GetActiveScene().name} clips=[{string.Join(",", AudioSource.played)}] music={MusicManager.audioState}";
+        AudioSource.played.Clear();
         if (player == null)
             return line;
         var script = player.GetComponent<PlayerMovementScript>();

@@ -127,6 +127,6 @@ public class Collision2D { public GameObject gameObject; }
 
 public class AudioSource : Component
 {
-    internal readonly List<string> played = new();
+    internal static readonly List<string> played = new();
     public void PlayOneShot(AudioClip clip) { if (clip != null) played.Add(clip.name); }
 }
