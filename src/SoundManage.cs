@@ -33,7 +33,7 @@ public class SoundManage : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the five names matched below play a clip; any other string plays nothing.
+    /// Only the six names matched below play a clip; any other string plays nothing.
     /// </summary>
     public static void playSound(string clip)
     {
@@ -56,6 +56,10 @@ public class SoundManage : MonoBehaviour
         if (clip == "Whoosh")
         {
             audSrc.PlayOneShot(Whoosh);
+        }
+        if (clip == "ChillMusic")
+        {
+            audSrc.PlayOneShot(ChillMusic);
         }
 
     }

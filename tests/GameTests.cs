@@ -26,11 +26,11 @@ public class GameTests
     }
 
     [Fact]
-    public void MusicToggleSetsAudioStateKeptAcrossLoadsAndPlaysNoClip()
+    public void MusicToggleSetsAudioStateKeptAcrossLoadsAndPlaysTheMusic()
     {
-        Assert.EndsWith("clips=[] music=True", Play("music on"));
+        Assert.EndsWith("clips=[ChillMusic] music=True", Play("music on"));
         Assert.Contains("music=True", Host.Do("play"));
-        Assert.EndsWith("clips=[] music=False", Play("music off"));
+        Assert.EndsWith("clips=[ChillMusic] music=False", Play("music off"));
     }
 
     [Fact]
