@@ -111,7 +111,7 @@ public class PlayerMovementScript : MonoBehaviour
     IEnumerator RespawnPlayer()
     {
         SoundManage.playSound("Respawn");
-        yield return new WaitForSeconds(3);
+        yield return new WaitForSeconds(waitingTime);
         // Reloading the active scene rebuilds it, so moveSpeed and jumpForce come back to their
         // scene values.
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
